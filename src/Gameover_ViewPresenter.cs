@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Gameover_ViewPresenter : MonoBehaviour
+{
+    public Button _removeAds;
+}

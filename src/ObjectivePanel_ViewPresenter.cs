@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ObjectivePanel_ViewPresenter : MonoBehaviour
+{
+    public Text objective_text;
+}

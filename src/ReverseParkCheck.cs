@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ReverseParkCheck : MonoBehaviour
+{
+    public static int Score;
+    public static int TargetScore;
+}
