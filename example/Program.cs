@@ -13,7 +13,7 @@ public static class Program
 {
     const string Help = "menu: next, prev, pick N, buy, play\n"
         + "gameplay: touch NAME, hit NAME, revive, wheel, arrows, tilt, pause, resume, nextlevel, restart, mainmenu,\n"
-        + "  reviveads, adsdone, rateus, later, failaway, away NAME, ok, objective TEXT, go\n"
+        + "  reviveads, adsdone, rateus, later, failaway, away NAME, ok, objective TEXT, go, removeads\n"
         + "anywhere: wait SECONDS, show";
 
     public static void Main()
@@ -72,6 +72,7 @@ public static class Program
             case "ok" when game != null: ui.OK_Objective_Panel(); break;
             case "objective" when game != null: ui.Show_Checkpoint_Panel(arg); break;
             case "go" when game != null: game.ObjectivePannelCheck(); break;
+            case "removeads" when game != null: ui.Buy_Item(); break;
             case "wait" when float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds): EngineLoop.Wait(seconds); break;
             case "show": Show(); break;
             default: Console.WriteLine(Help); break;

@@ -257,5 +257,6 @@ public class PlayerSelection : MonoBehaviour
             isBuy[i] = true;
             CharacterToBuy(i);
         }
+        _DataManager.Instance.currentPlayer = isBuy;
     }
 }

@@ -43,12 +43,14 @@ public class _UIController : MonoBehaviour
 		// level events.
 		_EventManager.OnLevelPassed += Level_Passed;
 		_EventManager.OnLevelFailed += Level_Failed;
+		InAppBilling.OnPurchaseSuccess += PurchaseSuccessfull;
     }
 
     void OnDisable()
     {
 		_EventManager.OnLevelPassed -= Level_Passed;
 		_EventManager.OnLevelFailed -= Level_Failed;
+		InAppBilling.OnPurchaseSuccess -= PurchaseSuccessfull;
     }
     #region Start Method
     void Start()
@@ -325,6 +327,7 @@ public class _UIController : MonoBehaviour
 	public void Buy_Item()
 	{
 		Debug.Log("Buy Item Called");
+		InAppBilling.BuyProduct("com.zalterel.removeads");
 	}
 
 	void PurchaseSuccessfull(string category, string id, float amount)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MenuTests : SceneTest
@@ -70,7 +69,7 @@ public class MenuTests : SceneTest
         Assert.Equal("100", Find<PlayerSelection>().CoinsTxt.text);
         Assert.Equal("Owned", Find<PlayerSelection>().PriceText.text);
 
-        SceneManager.LoadScene("MyMenu");
+        LoadMenu();
         Play("pick 1");
         Assert.Equal("Owned", Find<PlayerSelection>().PriceText.text);
         Assert.True(Find<PlayerSelection>().PlayButton.gameObject.activeSelf);

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +18,7 @@ public abstract class SceneTest
         Time.timeScale = 1f;
         _EventManager.Instance._winCounter = 0;
         _GameManager.Instance.currentGameState = eGameState.Gameplay;
+        InAppBilling.Paid = false;
         Program.Start();
     }
 
@@ -42,6 +44,12 @@ public abstract class SceneTest
             Console.SetOut(console);
         }
         return output.ToString();
+    }
+
+    protected static void LoadMenu()
+    {
+        SceneManager.LoadScene("MyMenu");
+        EngineLoop.Step();
     }
 
     protected static T Find<T>() where T : UnityEngine.Object
