@@ -41,7 +41,9 @@ public static class Program
         gameplayController game = UnityEngine.Object.FindObjectsOfType<gameplayController>().FirstOrDefault();
         _UIController ui = _UIController.Instance;
         GameObject car = game == null ? null : game.SelectedCar;
-        Collider thing = GameObject.Find(arg) == null ? null : GameObject.Find(arg).GetComponent<Collider>();
+        ControlSelection controls = UnityEngine.Object.FindObjectsOfType<ControlSelection>().FirstOrDefault();
+        GameObject named = GameObject.Find(arg);
+        Collider thing = named == null ? null : named.GetComponent<Collider>();
         switch (words[0])
         {
             case "next" when menu != null: menu.Next(); break;
@@ -55,9 +57,9 @@ public static class Program
                 break;
             case "hit" when game != null && thing != null: car.SendMessage("OnCollisionEnter", new Collision(thing)); break;
             case "revive" when game != null && GameObject.Find("Revive Button") != null: car.GetComponent<GameplayScript>().OnReviveCalled(); break;
-            case "wheel" when game != null: UnityEngine.Object.FindObjectsOfType<ControlSelection>().First().SteerSelect(); break;
-            case "arrows" when game != null: UnityEngine.Object.FindObjectsOfType<ControlSelection>().First().ArrowSelect(); break;
-            case "tilt" when game != null: UnityEngine.Object.FindObjectsOfType<ControlSelection>().First().TiltSelect(); break;
+            case "wheel" when controls != null: controls.SteerSelect(); break;
+            case "arrows" when controls != null: controls.ArrowSelect(); break;
+            case "tilt" when controls != null: controls.TiltSelect(); break;
             case "pause" when game != null: ui.Toggle_Pause(true); break;
             case "resume" when game != null: ui.Toggle_Pause(false); break;
             case "nextlevel" when game != null: ui.Next_Level(); break;
