@@ -304,7 +304,7 @@ namespace UnityEngine
                 pendingScene = null;
                 foreach (GameObject o in Objects.ToList())
                 {
-                    if (o.activeInHierarchy) o.components.ForEach(c => Call(c, "OnDisable"));
+                    o.SetActive(false);
                     o.destroyed = true;
                     o.components.ForEach(c => c.destroyed = true);
                 }
