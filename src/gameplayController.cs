@@ -236,7 +236,7 @@ public class gameplayController : MonoBehaviour {
 		seconds = levelTimer % 60;
 		TimerText.text = minutes.ToString("00") + ":" + seconds.ToString("00");
 
-		InvokeRepeating("Timer", 0f, 1f);
+		InvokeRepeating("Timer", 1f, 1f);
 	}
 
 	void MapActive(){

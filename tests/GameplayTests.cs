@@ -42,8 +42,8 @@ public class GameplayTests : SceneTest
         Assert.False(Named("Car 0").activeSelf);
         Assert.Equal(Named("Spawn 3").transform.position, Car.transform.position);
         Assert.Equal("Parking", UI.mainUI_panel.LevelText.text);
-        // StartTimer shows 08:20; Start's own Timer call and the first repeat take two seconds.
-        Assert.Equal("08:18", UI.mainUI_panel.Timer_Text.text);
+        // StartTimer shows 08:20 and Start's own Timer call takes the first second; repeats follow a second apart.
+        Assert.Equal("08:19", UI.mainUI_panel.Timer_Text.text);
         Assert.Equal("42", game.CoinsUI.text);
         Assert.Equal("0", game.SpeedText.text);
         Assert.Equal("0/0", game.ScoreAchieved.text);
