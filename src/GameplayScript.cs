@@ -28,8 +28,8 @@ public class GameplayScript : MonoBehaviour
             // The fill drops by 0.001 per frame, so a full bar (1.0) reaches 0.1 after about 900
             // frames. Its duration therefore depends on frame rate.
             ReviveButton.GetComponent<Image>().fillAmount -= 0.001f;
-            // reviveCheck makes the timeout fail the level only once.
-            if(ReviveButton.GetComponent<Image>().fillAmount < 0.1f && !reviveCheck)
+            // reviveCheck makes the timeout fail the level only once, and not after a hit failed it.
+            if(ReviveButton.GetComponent<Image>().fillAmount < 0.1f && !reviveCheck && !_UIController.LvlFail)
             {
                 ManageFillImage();
             }
@@ -66,8 +66,8 @@ public class GameplayScript : MonoBehaviour
     {
         print(col.gameObject.tag);
         // A solid "Damage" collision fails the level at once, while a "Damage" trigger only opens
-        // the revive panel.
-        if (col.collider.tag == "Damage")
+        // the revive panel. A level already failed is not failed again by a further contact.
+        if (col.collider.tag == "Damage" && !_UIController.LvlFail)
         {
             _EventManager.OnLevelFailed.Invoke();
         }

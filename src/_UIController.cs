@@ -157,6 +157,7 @@ public class _UIController : MonoBehaviour
     /// </summary>
     public void FailPannelAway()
     {
+		LvlFail = false;
 		Time.timeScale = 1f;
 		gameOver_panel.transform.DOMove(_sampleAwayPosition.position, 0.4f, false);
     }
@@ -233,6 +234,7 @@ public class _UIController : MonoBehaviour
 	/// </summary>
     public void ReviveFunctionality()
     {
+		LvlFail = false;
 		Time.timeScale = 1f;
 		gameOver_panel.transform.DOMove(_sampleAwayPosition.position, 0.4f, false);
 	}

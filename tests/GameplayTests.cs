@@ -139,7 +139,9 @@ public class GameplayTests : SceneTest
         Assert.Contains("*** GAMEPLAY AD SHOWN ***", output);
         Assert.Contains("Leaderboard score submitted: 500", output);
 
-        output = Play("restart", "hit Wall", "wait 0.5");
+        // A second contact with the wall does not fail the level again.
+        output = Play("restart", "hit Wall", "hit Wall", "wait 0.5");
+        Assert.Equal(1, Count(output, "Level Failed called from UIController"));
         Assert.Equal(750, _DataManager.Instance.Coins);
         Assert.Equal(0f, PanelY(UI.gameOver_panel));
         Assert.Equal(-1000f, PanelY(UI.levelPassed_panel));
