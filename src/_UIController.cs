@@ -272,7 +272,15 @@ public class _UIController : MonoBehaviour
         else
         {
             _GameManager.Instance.currentGameState = eGameState.Gameplay;
+            CancelInvoke("TimeScaleMethod");
             Time.timeScale = 1f;
+            if (_audioSource != null)
+            {
+                for (int i = 0; i < _audioSource.Length; i++)
+                {
+                    _audioSource[i].mute = false;
+                }
+            }
             pause_panel.transform.DOMove(_sampleAwayPosition.position, 0.4f, false);
         }
     }

@@ -250,7 +250,12 @@ public class GameplayTests : SceneTest
 
         Play("resume", "wait 0.4");
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(Car.GetComponent<AudioSource>().mute);
         Assert.Equal(eGameState.Gameplay, _GameManager.Instance.currentGameState);
         Assert.Equal(-1000f, PanelY(UI.pause_panel));
+
+        // A resume before the pause's slowdown cancels it.
+        Play("pause", "wait 0.2", "resume", "wait 0.5");
+        Assert.Equal(1f, Time.timeScale);
     }
 }
