@@ -10,7 +10,7 @@ public class PlayerSelection : MonoBehaviour
     public Material[] _Material;
     public Transform cam;
   
-    private int currentMaterial; 
+    private int currentCar; 
 
     public Button PlayButton;
     public List<int> UnicornPrice;
@@ -43,7 +43,7 @@ public class PlayerSelection : MonoBehaviour
 
     void Start()
     {
-        // Resets the stored choice to 0 to match currentMaterial, which starts at 0.
+        // Resets the stored choice to 0 to match currentCar, which starts at 0.
         _DataManager.Instance.CurrentCarNo = 0;
         // An empty stored array leaves the isBuy values set in the Inspector.
         if (_DataManager.Instance.currentPlayer.Length != 0)
@@ -53,17 +53,17 @@ public class PlayerSelection : MonoBehaviour
 
         // Only vehicle 0 is checked here; if it is not owned, the price text and BuyPanel stay as
         // laid out in the scene.
-        if (isBuy[currentMaterial] == true)
+        if (isBuy[currentCar] == true)
         {
             PriceText.text = "Owned".ToString();
             BuyPanel.SetActive(false);
         }
 
-        _Player[currentMaterial].transform.DOMove(Inner.position, 0.75f);
+        _Player[currentCar].transform.DOMove(Inner.position, 0.75f);
         // This runs once, so the camera moves only a small step. At 60 fps the factor is about
         // 0.0167 × 0.25 ≈ 0.004, or 0.4% of the distance, toward a vehicle whose tween has only
         // just started.
-        cam.position = Vector3.Lerp(cam.position, _Player[currentMaterial].transform.position, Time.deltaTime * 0.25f);
+        cam.position = Vector3.Lerp(cam.position, _Player[currentCar].transform.position, Time.deltaTime * 0.25f);
         SpecsPannelShow();
 
     }
@@ -71,20 +71,20 @@ public class PlayerSelection : MonoBehaviour
     public void Next()
     {
         // Index 3 is the last of four vehicles, so _Player and isBuy need at least four entries.
-        if (currentMaterial == 3)
+        if (currentCar == 3)
         {
             return;
         }
 
         // The old vehicle slides out left before the index moves on; the new one slides in to
         // Inner.
-        _Player[currentMaterial].transform.DOMove(OutLeft.position, 0.75f);
-        currentMaterial++;
+        _Player[currentCar].transform.DOMove(OutLeft.position, 0.75f);
+        currentCar++;
         this.gameObject.GetComponent<AudioSource>().PlayOneShot(Zoom);
-        _Player[currentMaterial].transform.DOMove(Inner.position, 0.75f);
+        _Player[currentCar].transform.DOMove(Inner.position, 0.75f);
 
-        CharacterToBuy(currentMaterial);
-        _DataManager.Instance.CurrentCarNo = currentMaterial;
+        CharacterToBuy(currentCar);
+        _DataManager.Instance.CurrentCarNo = currentCar;
         Debug.Log("car pref Selected : " + _DataManager.Instance.CurrentCarNo);
         SpecsPannelShow();
     }
@@ -97,19 +97,19 @@ public class PlayerSelection : MonoBehaviour
 
     public void Previous()
     {
-        if (currentMaterial == 0)
+        if (currentCar == 0)
         {
             return;
         }
         
         // Moving back slides the old vehicle out to the right, opposite to Next.
-        _Player[currentMaterial].transform.DOMove(OutRight.position, 0.75f);
-        currentMaterial--;
+        _Player[currentCar].transform.DOMove(OutRight.position, 0.75f);
+        currentCar--;
         this.gameObject.GetComponent<AudioSource>().PlayOneShot(Zoom);
-        _Player[currentMaterial].transform.DOMove(Inner.position, 0.75f);
+        _Player[currentCar].transform.DOMove(Inner.position, 0.75f);
 
-        CharacterToBuy(currentMaterial);
-        _DataManager.Instance.CurrentCarNo = currentMaterial;
+        CharacterToBuy(currentCar);
+        _DataManager.Instance.CurrentCarNo = currentCar;
         Debug.Log("car pref Selected : " + _DataManager.Instance.CurrentCarNo);
         SpecsPannelShow();
     }
@@ -126,7 +126,7 @@ public class PlayerSelection : MonoBehaviour
         {
             PlayButton.gameObject.SetActive(false);
             // The "c" format uses the current culture's currency, so 500 may show as "$500.00".
-            PriceText.text = UnicornPrice[currentMaterial].ToString("c");
+            PriceText.text = UnicornPrice[currentCar].ToString("c");
             BuyPanel.SetActive(true);
         }
 
@@ -135,21 +135,21 @@ public class PlayerSelection : MonoBehaviour
 
     public void BuyPlayer()
     {
-        if (isBuy[currentMaterial] == true)
+        if (isBuy[currentCar] == true)
         {
             return;
         }
         else
         {
             // An equal balance is enough, so coins can reach exactly zero.
-            if (_DataManager.Instance.Coins >= UnicornPrice[currentMaterial])
+            if (_DataManager.Instance.Coins >= UnicornPrice[currentCar])
             {
-                isBuy[currentMaterial] = true;
+                isBuy[currentCar] = true;
                 _DataManager.Instance.currentPlayer =isBuy;
-                _DataManager.Instance.Coins -= UnicornPrice[currentMaterial];
+                _DataManager.Instance.Coins -= UnicornPrice[currentCar];
 
                 print("Owned By User");
-                CharacterToBuy(currentMaterial);
+                CharacterToBuy(currentCar);
             }
             else
             {
@@ -178,9 +178,9 @@ public class PlayerSelection : MonoBehaviour
                 _Player[i].transform.DOMove(OutLeft.position, 0.75f);
             }
         }
-        currentMaterial = CarVal;
-        CharacterToBuy(currentMaterial);
-        _DataManager.Instance.CurrentCarNo = currentMaterial;
+        currentCar = CarVal;
+        CharacterToBuy(currentCar);
+        _DataManager.Instance.CurrentCarNo = currentCar;
         Debug.Log("car pref Selected : " + _DataManager.Instance.CurrentCarNo);
 
     }
@@ -197,7 +197,7 @@ public class PlayerSelection : MonoBehaviour
     /// </summary>
     public void SpecsPannelShow()
     {
-        if (currentMaterial == 0)
+        if (currentCar == 0)
         {
             Bar1.fillAmount = 0.66f;
             Bar2.fillAmount = 0.77f;
@@ -207,7 +207,7 @@ public class PlayerSelection : MonoBehaviour
             InApp2.gameObject.SetActive(false);
             InApp3.gameObject.SetActive(false);
         }
-        if (currentMaterial == 1)
+        if (currentCar == 1)
         {
             Bar1.fillAmount = 0.77f;
             Bar2.fillAmount = 0.88f;
@@ -217,7 +217,7 @@ public class PlayerSelection : MonoBehaviour
             InApp2.gameObject.SetActive(false);
             InApp3.gameObject.SetActive(false);
         }
-        if (currentMaterial == 3)
+        if (currentCar == 3)
         {
             Bar1.fillAmount = 0.77f;
             Bar2.fillAmount = 0.88f;
@@ -228,7 +228,7 @@ public class PlayerSelection : MonoBehaviour
             InApp2.gameObject.SetActive(false);
             InApp1.gameObject.SetActive(false);
         }
-        if (currentMaterial == 2)
+        if (currentCar == 2)
         {
             Bar1.fillAmount = 0.77f;
             Bar2.fillAmount = 0.77f;
@@ -244,8 +244,8 @@ public class PlayerSelection : MonoBehaviour
     public void PurchaseCar()
     {
         // Ownership is granted without spending coins.
-        isBuy[currentMaterial] = true;
-        CharacterToBuy(currentMaterial);
+        isBuy[currentCar] = true;
+        CharacterToBuy(currentCar);
         _DataManager.Instance.currentPlayer = isBuy;
     }
 
