@@ -73,8 +73,7 @@ public class GameplayScript : MonoBehaviour
         }
         if (col.gameObject.tag == "Blue")
         {
-            GameObject collidedobject = col.collider.gameObject;
-            Transform parentObject = collidedobject.transform.parent;
+            Transform parentObject = col.collider.transform.parent;
             // The impulse goes to the parent's Rigidbody, so a "Blue" collider needs a parent that
             // has one.
             parentObject.gameObject.GetComponent<Rigidbody>().AddForce(Forceval, ForceMode.Impulse);

@@ -55,7 +55,7 @@ public class PlayerSelection : MonoBehaviour
         // laid out in the scene.
         if (isBuy[currentCar] == true)
         {
-            PriceText.text = "Owned".ToString();
+            PriceText.text = "Owned";
             BuyPanel.SetActive(false);
         }
 
@@ -119,7 +119,7 @@ public class PlayerSelection : MonoBehaviour
         if (isBuy[index] == true)
         {
             PlayButton.gameObject.SetActive(true);
-            PriceText.text = "Owned".ToString();
+            PriceText.text = "Owned";
             BuyPanel.SetActive(false);
         }
         else

@@ -125,7 +125,7 @@ public class gameplayController : MonoBehaviour {
 				// SelectedCar stays unchanged.
 				SpawnPosition ();
 			} else {
-				Cars [i].gameObject.SetActive (false);
+				Cars [i].SetActive (false);
 			}
 
 
@@ -180,11 +180,11 @@ public class gameplayController : MonoBehaviour {
 			
 			if (Traffic == 1) {
 				for (int i = 0; i < OnewayTraffic.Length; i++) {
-					OnewayTraffic [i].gameObject.SetActive (false);
+					OnewayTraffic [i].SetActive (false);
 				}
 			} else {
 				for (int i = 0; i < TwowayTraffic.Length; i++) {
-					TwowayTraffic [i].gameObject.SetActive (false);
+					TwowayTraffic [i].SetActive (false);
 				}
 			}
 

@@ -46,7 +46,6 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
         public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public GameObject gameObject { get { return this; } }
 
         public static GameObject Find(string name)
         {
